@@ -39,7 +39,7 @@ public class BuildrBuilding
 					continue;
 				}
 				//watch out for facades crossing the first point of each sector		
-				int p0 = Mathf.Abs ((f - 1) % points);
+				int p0 = Mathf.Abs ((f - 1 + points) % points);
 				int p1 = f;
 				int p2 = (f + 1) % points;
 				int p3 = (f + 2) % points;
@@ -97,9 +97,10 @@ public class BuildrBuilding
 
 				//lift this facade by the height of foundation
 				Vector3 verticalShift = Vector3.up * (floorAtPoint * floorHeight); 
-				// Only w1 is lifted; w2 and w3 keep their plan height. The rows below start from
-				// w1 and run along v0, so they use the lifted base.
+				// w1 and w2 are lifted after the directions above are taken. The rows below start
+				// from w1 and run along v0, so they use the lifted base.
 				w1 += verticalShift;
+				w2 += verticalShift;
 
 				//build texture setup for this facade
 				BuildrVolumeStylesUnit[] facadeContents = tVolume.styles.GetContentsByFacade (tVolume.points [p1]);
@@ -747,8 +748,7 @@ public class BuildrBuilding
 									bool rowFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.RowTexture);
 
 									Vector2 rsUV0 = facadeUVStart + new Vector2(0f, belowSpacerHeight);
-									// Unlike the other sides, this UV end is not offset by rsUV0.
-									Vector2 rsUV1 = new Vector2(rowSideDepth, belowSpacerHeight);
+									Vector2 rsUV1 = rsUV0 + new Vector2(rowSideDepth, belowSpacerHeight);
 									AddPlane (rp0, q0, rp2, q2, rowTexture, rowFlipped, rsUV0, rsUV1);
 								}
 
