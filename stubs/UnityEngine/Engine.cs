@@ -27,9 +27,7 @@ namespace UnityEngine
 						if (behaviour == null || gameObject.ended || !gameObject.activeSelf) {
 							continue;
 						}
-						if (method == "Update") {
-							Call (behaviour, method);
-						} else if (!behaviour.started) {
+						if (method == "Update" || !behaviour.started) {
 							behaviour.started = true;
 							Call (behaviour, method);
 						}
