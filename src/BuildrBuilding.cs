@@ -64,9 +64,11 @@ public class BuildrBuilding
 				//2nd corner direction
 				Vector3 v2 = (w3 - w2).normalized;
 
-				// The neighbouring edge only counts as a valid corner when it points back along
-				// the facade and behind its face. Otherwise the corner direction falls back to
-				// straight back from the face, so corner trims still get a sensible direction.
+				// The neighbouring edge only counts as a valid corner when, seen from the corner, it
+				// points back along the facade and behind its face: the previous edge arrives against
+				// the normal at the 1st corner, the next edge leaves along it at the 2nd. Otherwise the
+				// corner direction falls back to straight back from the face, so corner trims still
+				// get a sensible direction.
 				float dotRig0 = Vector3.Dot (-v0, v1);
 				float dotNor0 = Vector3.Dot (-n0, v1);
 
@@ -75,7 +77,7 @@ public class BuildrBuilding
 				}
 
 				float dotRig1 = Vector3.Dot (-v0, v2);
-				float dotNor1 = Vector3.Dot (-n0, v2);
+				float dotNor1 = Vector3.Dot (n0, v2);
 
 				if (dotRig1 <= 0 || dotNor1 <= 0) {
 					v2 = n0;

@@ -10,7 +10,7 @@ public class LevelDisplay : MonoBehaviour {
 	
 	private int timerOff;
 	
-	private string currentLevel;
+	private string currentLevel = " ";
 	
 	// Use this for initialization
 	void Start () {
@@ -59,8 +59,7 @@ public class LevelDisplay : MonoBehaviour {
 			currentLevel = "Congratulations!\nFree Play Unlocked!";
 		}
 		else {
-			// currentLevel stays null for unlisted scenes, so the ToString call below needs a
-			// value set earlier for them.
+			// currentLevel keeps its blank for unlisted scenes.
 			timerOff = 0;
 			//no label, turn it off
 		}

@@ -177,6 +177,28 @@ public class BuildrBuildingTests
 		Assert.Equal (48 + 36 - 15 + 24, underside, 3);
 	}
 
+	[Fact]
+	public void AcuteCornersKeepEveryVertexInsideTheFootprint ()
+	{
+		//a triangle, its lower floor a plain wall and its upper floor windowed
+		BuildrData data = Plan (new float[]{20, 0, 30, 0, 25, 4}, new[]{new[]{0, 1, 2}}, new[]{2});
+		data.foundationHeight = 1;
+		data.facades.Add (Design (Bay (1f)));
+		data.facades.Add (Design (Bay (1f)));
+		data.facades [0].hasWindows = false;
+		data.facades [1].simpleBay.minimumBayWidth = 3;
+		for (int p = 0; p < 3; p++) {
+			//the last unit is the lowest floor
+			data.plan.volumes [0].styles.styles.Add (new BuildrVolumeStylesUnit (1, p, 1));
+			data.plan.volumes [0].styles.styles.Add (new BuildrVolumeStylesUnit (0, p, 1));
+		}
+		DynamicMeshGenericMultiMaterialMesh mesh = Build (data);
+		Assert.NotEmpty (mesh.vertices);
+		foreach (Vector3 v in mesh.vertices) {
+			Assert.True (Inside (data.plan, v) > -1e-4f, "outside the footprint");
+		}
+	}
+
 	static readonly float[] square = {0, 0, 4, 0, 4, 4, 0, 4};
 
 	[Fact]

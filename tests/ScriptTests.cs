@@ -18,13 +18,15 @@ public class ScriptTests
 		Levels.Steps (1, 0.02f);
 		Assert.False (display.level1.activeSelf);
 
-		Levels.Load ("final_level_Title");
-		display = new GameObject ("LevelDisplay").AddComponent<LevelDisplay> ();
-		display.level1 = new GameObject ("LevelPanel");
-		display.levelReadout = new UILabel ();
-		Levels.Steps (1, 0.02f);
-		Assert.Equal (" ", display.levelReadout.text);
-		Assert.False (display.level1.activeSelf);
+		foreach (string scene in new [] { "final_level_Title", "final_level_results" }) {
+			Levels.Load (scene);
+			display = new GameObject ("LevelDisplay").AddComponent<LevelDisplay> ();
+			display.level1 = new GameObject ("LevelPanel");
+			display.levelReadout = new UILabel ();
+			Levels.Steps (1, 0.02f);
+			Assert.Equal (" ", display.levelReadout.text);
+			Assert.False (display.level1.activeSelf);
+		}
 	}
 
 	[Fact]
