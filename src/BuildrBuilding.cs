@@ -432,7 +432,7 @@ public class BuildrBuilding
 
 								//update for next bay
 								lastV3 = sameAsNextBayWall ? vs [2] : vs [3];
-								facadeUVStart.x += sameAsNextBayWall ? openingWidth : openingWidth + wallWidth;
+								facadeUVStart.x += sameAsNextBayWall ? openingWallWidth + openingWidth : openingWallWidth + openingWidth + wallWidth;
 								
 								//bottom of the opening
 								Vector3 midMoveD = Vector3.up * aboveSpacerHeight;
@@ -654,7 +654,7 @@ public class BuildrBuilding
 										int ceilingTexture = currentBay.GetTexture (BuildrBay.TextureNames.OpeningCeilingTexture);
 										bool ceilingFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.OpeningCeilingTexture);
 
-										Vector2 UV0 = new Vector2(wallWidth, frontDepth);
+										Vector2 UV0 = new Vector2(frontDepth, wallWidth);
 
 										AddPlane (p1_, q1, p0_, q0, ceilingTexture, ceilingFlipped, Vector2.zero, UV0);
 									}
@@ -723,7 +723,7 @@ public class BuildrBuilding
 											int rowTexture = currentBay.GetTexture (BuildrBay.TextureNames.RowTexture);
 											bool rowFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.RowTexture);
 
-											Vector2 rfUV = new Vector2(frontDepth, openingWidth);
+											Vector2 rfUV = new Vector2(openingWidth, frontDepth);
 											AddPlane (rp0, rp1, q0, q1, rowTexture, rowFlipped, Vector2.zero, rfUV);
 										}
 									}
@@ -932,7 +932,7 @@ public class BuildrBuilding
 											int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 											bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
 
-											Vector2 sBczpl0UV0 = new Vector2(wallWidth, frontDepth);
+											Vector2 sBczpl0UV0 = new Vector2(frontDepth, wallWidth);
 											AddPlane (sBczpl1, q1, sBczpl0, q0, crossTexture, crossFlipped, Vector2.zero, sBczpl0UV0);
 										}
 
@@ -982,7 +982,7 @@ public class BuildrBuilding
 											int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 											bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
 
-											Vector2 sBczpl0UV0 = new Vector2(wallWidth, frontDepth);
+											Vector2 sBczpl0UV0 = new Vector2(frontDepth, wallWidth);
 											AddPlane (sBczpl1, q1, sBczpl0, q0, crossTexture, crossFlipped, Vector2.zero, sBczpl0UV0);
 										}
 

@@ -199,6 +199,32 @@ public class BuildrBuildingTests
 		}
 	}
 
+	[Fact]
+	public void BayAfterAnOpeningTakesUpTheTextureWhereTheOpeningLeftOff ()
+	{
+		//an opening bay and then a plain wall, each 2.5 wide, on the one facade drawn
+		BuildrData data = Plan (new float[]{0, 0, 5, 0, 5, 4, 0, 4}, new[]{new[]{0, 1, 2, 3}}, new[]{1});
+		data.bays.Add (Bay (1f));
+		data.bays.Add (Bay (1f));
+		data.bays [1].isOpening = false;
+		data.facades.Add (Design (Bay (1f), 0, 1));
+		Style (data, 0);
+		for (int f = 1; f < 4; f++) {
+			data.plan.volumes [0].renderFacade [f] = false;
+		}
+		DynamicMeshGenericMultiMaterialMesh mesh = Build (data);
+		int wall = 0;
+		foreach (int[] corners in Triangles (mesh, 0)) {
+			if (Array.TrueForAll (corners, c => mesh.vertices [c].x > 2.5f - 1e-4f && Math.Abs (mesh.vertices [c].z) < 1e-4f)) {
+				foreach (int c in corners) {
+					Assert.Equal (mesh.vertices [c].x, mesh.uvs [c].x, 4);
+				}
+				wall++;
+			}
+		}
+		Assert.Equal (2, wall);
+	}
+
 	static readonly float[] square = {0, 0, 4, 0, 4, 4, 0, 4};
 
 	[Fact]

@@ -1,4 +1,5 @@
 using System;
+using Jint;
 using UnityEngine;
 using Xunit;
 using N = System.Numerics;
@@ -85,8 +86,14 @@ public class ScriptTests
 		Levels.Load ("final_level_Title");
 		GameObject link = new GameObject ("LeaveLink");
 		link.AddComponent<isOnURL> ();
-		string output = Levels.Output (() => link.SendMessage ("OnClick"));
-		Assert.Equal ("ExternalEval: if(typeof sn == 'function'){ return null; }else{ window.location = 'http://www.partner-games.example/truck-games?isparkimp=1&isparksrc=PARTNER&isparkch=TRUCK.RUN&isparkdp=referral'; }", output.Trim ());
+		string script = Levels.Output (() => link.SendMessage ("OnClick")).Trim ();
+		Assert.StartsWith ("ExternalEval: ", script);
+		//the page evals it: without sn it leaves for the partner site, with sn it stays
+		foreach (string page in new[]{"", "function sn(){}"}) {
+			Engine browser = new Engine ().Execute ("var window = {location: 'game'};" + page);
+			browser.SetValue ("script", script.Substring ("ExternalEval: ".Length)).Execute ("eval(script)");
+			Assert.Equal (page == "" ? "http://www.partner-games.example/truck-games?isparkimp=1&isparksrc=PARTNER&isparkch=TRUCK.RUN&isparkdp=referral" : "game", browser.Evaluate ("window.location").AsString ());
+		}
 	}
 
 	[Fact]
