@@ -285,14 +285,13 @@ public class BuildrBuilding
 
 							if(thisFacade.type == BuildrFacadeDesign.types.patterned){
 								//pick if this bay will be a window or a filler wall
-								int bayPatternLength_ = thisFacade.bayPattern.Count;
 								// Indices cycle through the pattern, so a pattern of [A,B] over 5
 								// bays gives A,B,A,B,A. prev and next wrap the same way, and the
 								// first bay uses index 0 as its own previous.
-								currentBay = bayPattern[i % bayPatternLength_];						
-								int prevIndex = (i > 0?(i-1)%bayPatternLength_: 0);
+								currentBay = bayPattern[i % bayPatternLength];						
+								int prevIndex = (i > 0?(i-1)%bayPatternLength: 0);
 								prevBay = bayPattern[prevIndex];
-								nextBay = bayPattern[(i+1)%bayPatternLength_];
+								nextBay = bayPattern[(i+1)%bayPatternLength];
 							}
 							else{
 								currentBay = thisFacade.simpleBay;
@@ -1085,8 +1084,7 @@ public class BuildrBuilding
 		/// </summary>
 		private static void AddPlane (Vector3 w0, Vector3 w1, Vector3 w2, Vector3 w3, int subMesh, bool flipped, Vector2 facadeUVStart, Vector2 facadeUVEnd)
 		{
-			int i = subMesh;
-			BuildrTexture bTexture = textures [i];
+			BuildrTexture bTexture = textures [subMesh];
 
 			Vector2 UV0 = facadeUVStart;
 			Vector2 UV1 = facadeUVEnd;
@@ -1111,13 +1109,13 @@ public class BuildrBuilding
 
 			//this thing has trouble with non uniform scales for non tiled textures
 			if (!flipped) {
-				mesh.AddPlane (w0, w1, w2, w3, UV0, UV1, i);
+				mesh.AddPlane (w0, w1, w2, w3, UV0, UV1, subMesh);
 			} else {
 				// Flipped planes swap U and V and rotate the vertex order, so the texture turns 90
 				// degrees while the winding stays the same.
 				UV0 = new Vector2(UV0.y,UV0.x);
 				UV1 = new Vector2(UV1.y,UV1.x);
-				mesh.AddPlane (w2, w0, w3, w1, UV0, UV1, i);
+				mesh.AddPlane (w2, w0, w3, w1, UV0, UV1, subMesh);
 			}
 	}
 
@@ -1127,8 +1125,7 @@ public class BuildrBuilding
 	/// </summary>
 	private static void AddPlane (Vector3 w0, Vector3 w1, Vector3 w2, Vector3 w3, int subMesh, bool flipped)
 	{
-			int i = subMesh;
-			BuildrTexture bTexture = textures [i];
+			BuildrTexture bTexture = textures [subMesh];
 
 			Vector2 UV0 = Vector2.zero;
 			Vector2 UV1 = Vector2.one;
@@ -1152,11 +1149,11 @@ public class BuildrBuilding
 			}
 
 			if (!flipped) {
-				mesh.AddPlane (w0, w1, w2, w3, UV0, UV1, i);
+				mesh.AddPlane (w0, w1, w2, w3, UV0, UV1, subMesh);
 			} else {
 				UV0 = new Vector2(UV0.y,UV0.x);
 				UV1 = new Vector2(UV1.y,UV1.x);
-				mesh.AddPlane (w2, w0, w3, w1, UV0, UV1, i);
+				mesh.AddPlane (w2, w0, w3, w1, UV0, UV1, subMesh);
 			}
 	}
 
