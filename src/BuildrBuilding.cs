@@ -300,11 +300,11 @@ public class BuildrBuilding
 							}
 
 							//total wall width of this bay
-							float wallToOpeningWidthRatio = (currentBay.minimumBayWidth + innerWidth);
+							float bayWallWidth = (currentBay.minimumBayWidth + innerWidth);
 
 							//widths of the walls before and after the opening
-							float openingWallWidth = wallToOpeningWidthRatio * currentBay.openingWidthRatio;
-							float wallWidth = wallToOpeningWidthRatio - openingWallWidth;
+							float openingWallWidth = bayWallWidth * currentBay.openingWidthRatio;
+							float wallWidth = bayWallWidth - openingWallWidth;
 
 							//width of the opening
 							float openingWidth=currentBay.openingWidth;
@@ -329,17 +329,17 @@ public class BuildrBuilding
 								currentBay.openingHeight = floorHeight;
 							}
 
-							float aboveOpeningGap = floorHeight - openingHeight;
+							float spareHeight = floorHeight - openingHeight;
 							
 							//height of the band between the floor and the opening
-							float aboveSpacerHeight = aboveOpeningGap * currentBay.openingHeightRatio;
+							float lowerSpacerHeight = spareHeight * currentBay.openingHeightRatio;
 							
 							if(tTex.patterned){
-								aboveSpacerHeight = Mathf.Ceil (aboveSpacerHeight / ttUV.y) * ttUV.y;
+								lowerSpacerHeight = Mathf.Ceil (lowerSpacerHeight / ttUV.y) * ttUV.y;
 							}
 							
 							//height of the band between the opening and the next floor
-							float belowSpacerHeight = floorHeight - aboveSpacerHeight - openingHeight;
+							float upperSpacerHeight = floorHeight - lowerSpacerHeight - openingHeight;
 
 							//references to neighbouring bays so we know if we need to add a corresponding side wall
 							bool sameAsNextBayWall = (currentBay == nextBay);
@@ -349,7 +349,7 @@ public class BuildrBuilding
 								// When the previous bay is the same type, the previous bay did not
 								// draw its right wall. This bay's left wall then takes the whole
 								// wall width, so the row still advances by the same total.
-								openingWallWidth = wallToOpeningWidthRatio;
+								openingWallWidth = bayWallWidth;
 							}
 
 							Vector3 q0,q1,q2,q3;
@@ -364,7 +364,7 @@ public class BuildrBuilding
 								flipped = currentBay.IsFlipped(BuildrBay.TextureNames.WallTexture);
 
 								//place the outer front wall facade
-								Vector3 outerSpace = v0 * (openingWidth + wallToOpeningWidthRatio);
+								Vector3 outerSpace = v0 * (openingWidth + bayWallWidth);
 								Vector3 wallHeight = Vector3.up * floorHeight;
 								q0 = lastV3;
 								q1 = lastV3 + outerSpace;
@@ -372,7 +372,7 @@ public class BuildrBuilding
 								q3 = lastV3 + outerSpace + wallHeight;
 
 								Vector2 UV0 = facadeUVStart;
-								Vector2 UV1 = facadeUVStart + new Vector2(openingWidth + wallToOpeningWidthRatio, floorHeight);
+								Vector2 UV1 = facadeUVStart + new Vector2(openingWidth + bayWallWidth, floorHeight);
 
 								AddPlane (q0, q1, q2, q3, ti, flipped, UV0, UV1);
 
@@ -415,7 +415,7 @@ public class BuildrBuilding
 								// The next bay starts where this wall ends, and U advances by the
 								// same width, so textures run on continuously.
 								lastV3 = q1;
-								facadeUVStart.x += openingWidth + wallToOpeningWidthRatio;
+								facadeUVStart.x += openingWidth + bayWallWidth;
 							}
 							//if it's an opening
 							else {
@@ -434,25 +434,25 @@ public class BuildrBuilding
 								facadeUVStart.x += sameAsNextBayWall ? openingWallWidth + openingWidth : openingWallWidth + openingWidth + wallWidth;
 								
 								//bottom of the opening
-								Vector3 midMoveD = Vector3.up * aboveSpacerHeight;
-								vs [4] = vs [0] + midMoveD;
-								vs [5] = vs [1] + midMoveD;
-								vs [6] = vs [2] + midMoveD;
-								vs [7] = vs [3] + midMoveD;
+								Vector3 lowerSpacerMove = Vector3.up * lowerSpacerHeight;
+								vs [4] = vs [0] + lowerSpacerMove;
+								vs [5] = vs [1] + lowerSpacerMove;
+								vs [6] = vs [2] + lowerSpacerMove;
+								vs [7] = vs [3] + lowerSpacerMove;
 								
 								//top of the opening
-								Vector3 innerXMove = Vector3.up * openingHeight;
-								vs [8] = vs [4] + innerXMove;
-								vs [9] = vs [5] + innerXMove;
-								vs [10] = vs [6] + innerXMove;
-								vs [11] = vs [7] + innerXMove;
+								Vector3 openingMove = Vector3.up * openingHeight;
+								vs [8] = vs [4] + openingMove;
+								vs [9] = vs [5] + openingMove;
+								vs [10] = vs [6] + openingMove;
+								vs [11] = vs [7] + openingMove;
 								
 								//top of the floor
-								Vector3 belowMoveD = Vector3.up * belowSpacerHeight;
-								vs [12] = vs [8] + belowMoveD;
-								vs [13] = vs [9] + belowMoveD;
-								vs [14] = vs [10] + belowMoveD;
-								vs [15] = vs [11] + belowMoveD;
+								Vector3 upperSpacerMove = Vector3.up * upperSpacerHeight;
+								vs [12] = vs [8] + upperSpacerMove;
+								vs [13] = vs [9] + upperSpacerMove;
+								vs [14] = vs [10] + upperSpacerMove;
+								vs [15] = vs [11] + upperSpacerMove;
 								
 								//depth offsets of each element
 								Vector3 openingDepthV = n0 * currentBay.openingDepth;
@@ -472,7 +472,7 @@ public class BuildrBuilding
 								q2 = vs [9] + openingDepthV;
 								q3 = vs [10] + openingDepthV;
 
-								Vector2 oUV0 = facadeUVStart + new Vector2(openingWallWidth, aboveSpacerHeight);
+								Vector2 oUV0 = facadeUVStart + new Vector2(openingWallWidth, lowerSpacerHeight);
 								Vector2 oUV1 = oUV0 + new Vector2(openingWidth, openingHeight);
 
 								AddPlane (q0, q1, q2, q3, ti, flipped, oUV0, oUV1);
@@ -494,7 +494,7 @@ public class BuildrBuilding
 									int bezelTexture = currentBay.GetTexture (BuildrBay.TextureNames.OpeningSideTexture);
 									bool bezelFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.OpeningSideTexture);
 									
-									Vector2 s0 = facadeUVStart + new Vector2(0, aboveSpacerHeight);
+									Vector2 s0 = facadeUVStart + new Vector2(0, lowerSpacerHeight);
 									Vector2 sL = s0 + new Vector2(bezelDepth, openingHeight);
 									
 									AddPlane (mp0, q0, mp2, q2, bezelTexture, bezelFlipped, s0, sL);
@@ -506,10 +506,10 @@ public class BuildrBuilding
 								// line and the design changes, or on the first floor above a
 								// foundation. The check is repeated inside the block below, which
 								// gives the same result.
-								if (thisFacade != prevFacade && aboveSpacerHeight == 0) {
+								if (thisFacade != prevFacade && lowerSpacerHeight == 0) {
 									frontDepth = 1f - currentBay.openingDepth;
 								}
-								if (aboveSpacerHeight == 0 && isFirstFloor && foundationHeight > 0){
+								if (lowerSpacerHeight == 0 && isFirstFloor && foundationHeight > 0){
 									frontDepth = 0f - currentBay.openingDepth;
 								}
 								
@@ -518,7 +518,7 @@ public class BuildrBuilding
 									// design below is the same, since a continuous full-height
 									// opening needs no horizontal face there.
 									if (floorHeight != openingHeight || thisFacade != prevFacade) {
-										if (thisFacade != prevFacade && aboveSpacerHeight == 0) {
+										if (thisFacade != prevFacade && lowerSpacerHeight == 0) {
 											frontDepth = 1f - currentBay.openingDepth;
 										}
 										Vector3 tv = n0 * frontDepth;
@@ -535,7 +535,7 @@ public class BuildrBuilding
 								}
 								
 								//opening top on the last floor
-								if (belowSpacerHeight == 0 && isLastFloor) {
+								if (upperSpacerHeight == 0 && isLastFloor) {
 
 									// This lintel only appears on the top floor when the opening
 									// reaches the ceiling. Its UV depth reuses frontDepth from the
@@ -566,7 +566,7 @@ public class BuildrBuilding
 									q2 = vs [8] + expBackTraverse;
 									q3 = vs [9] + expBackTraverse;
 
-									Vector2 wUV0 = facadeUVStart + new Vector2(0f, aboveSpacerHeight);
+									Vector2 wUV0 = facadeUVStart + new Vector2(0f, lowerSpacerHeight);
 									Vector2 wUV1 = wUV0 + new Vector2(openingWallWidth, openingHeight);
 
 									AddPlane (q0, q1, q2, q3, ti, flipped, wUV0, wUV1);
@@ -587,14 +587,14 @@ public class BuildrBuilding
 										int bezelTexture = currentBay.GetTexture (BuildrBay.TextureNames.OpeningSideTexture);
 										bool bezelFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.OpeningSideTexture);
 
-										Vector2 ttUV0 = facadeUVStart + new Vector2(0, aboveSpacerHeight);
+										Vector2 ttUV0 = facadeUVStart + new Vector2(0, lowerSpacerHeight);
 										Vector2 ttUV1 = ttUV0 + new Vector2(sideDepth, openingHeight);
 										
 										AddPlane (bp0, q0, bp1, q2, bezelTexture, bezelFlipped, ttUV0, ttUV1);
 									}
 									
 									frontDepth = currentBay.crossDepth - currentBay.columnDepth;
-									if (frontDepth != 0 && belowSpacerHeight > 0 && aboveSpacerHeight > 0 && !isFirstColumn) {
+									if (frontDepth != 0 && upperSpacerHeight > 0 && lowerSpacerHeight > 0 && !isFirstColumn) {
 										Vector3 yUVB = n0 * frontDepth;
 										Vector3 p0_ = q0 + yUVB;
 										Vector3 p1_ = q1 + yUVB;
@@ -618,7 +618,7 @@ public class BuildrBuilding
 								// for this right column. Drawing both would overlap.
 								if (!sameAsNextBayWall || isLastColumn) {
 									if (wallWidth > 0) {
-										Vector2 ccUV0 = facadeUVStart + new Vector2(openingWallWidth + openingWidth, aboveSpacerHeight);
+										Vector2 ccUV0 = facadeUVStart + new Vector2(openingWallWidth + openingWidth, lowerSpacerHeight);
 										Vector2 ccUV1 = ccUV0 + new Vector2(wallWidth, openingHeight);
 										AddPlane (q0, q1, q2, q3, ti, flipped, ccUV0, ccUV1);
 									}
@@ -637,7 +637,7 @@ public class BuildrBuilding
 									int bezelTexture = currentBay.GetTexture (BuildrBay.TextureNames.OpeningSideTexture);
 									bool bezelFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.OpeningSideTexture);
 
-									Vector2 c0 = facadeUVStart + new Vector2(0f, aboveSpacerHeight);
+									Vector2 c0 = facadeUVStart + new Vector2(0f, lowerSpacerHeight);
 									Vector2 cL = c0 + new Vector2(sideDepth, openingHeight);
 									
 									AddPlane (cbp0, q0, cbp2, q2, bezelTexture, bezelFlipped, c0, cL);
@@ -645,7 +645,7 @@ public class BuildrBuilding
 
 								if (!sameAsNextBayWall && !isLastColumn && wallWidth > 0) {
 									frontDepth = currentBay.crossDepth - currentBay.columnDepth;
-									if (frontDepth != 0 && belowSpacerHeight > 0 && aboveSpacerHeight > 0) {
+									if (frontDepth != 0 && upperSpacerHeight > 0 && lowerSpacerHeight > 0) {
 										Vector3 wallUDv = n0 * frontDepth;
 										Vector3 p0_ = q0 + wallUDv;
 										Vector3 p1_ = q1 + wallUDv;
@@ -667,7 +667,7 @@ public class BuildrBuilding
 										int columnTexture = currentBay.GetTexture (BuildrBay.TextureNames.ColumnTexture);
 										bool columnFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.ColumnTexture);
 										
-										Vector2 CCBezelDeepV0 = facadeUVStart + new Vector2(0, aboveSpacerHeight);
+										Vector2 CCBezelDeepV0 = facadeUVStart + new Vector2(0, lowerSpacerHeight);
 										Vector2 CCBezelDeepV1 = CCBezelDeepV0 + new Vector2(edgeDepth, openingHeight);
 
 										AddPlane (p1_, q3, p0_, q1, columnTexture, columnFlipped, CCBezelDeepV0, CCBezelDeepV1);
@@ -683,9 +683,9 @@ public class BuildrBuilding
 								q2 = vs [5] + rowDepthV;
 								q3 = vs [6] + rowDepthV;
 
-								if (aboveSpacerHeight > 0) {
+								if (lowerSpacerHeight > 0) {
 									Vector2 rUV0 = facadeUVStart + new Vector2(openingWallWidth, 0f);
-									Vector2 rUV1 = rUV0 + new Vector2(openingWidth, aboveSpacerHeight);
+									Vector2 rUV1 = rUV0 + new Vector2(openingWidth, lowerSpacerHeight);
 									AddPlane (q0, q1, q2, q3, ti, flipped, rUV0, rUV1);
 								}
 
@@ -701,7 +701,7 @@ public class BuildrBuilding
 									bool rowFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.RowTexture);
 
 									Vector2 rsUV0 = facadeUVStart + new Vector2(0f, 0f);
-									Vector2 rsUV1 = rsUV0 + new Vector2(sideDepth, aboveSpacerHeight);
+									Vector2 rsUV1 = rsUV0 + new Vector2(sideDepth, lowerSpacerHeight);
 									AddPlane (rp0, q0, rp2, q2, rowTexture, rowFlipped, rsUV0, rsUV1);
 								}
 
@@ -714,7 +714,7 @@ public class BuildrBuilding
 									// design change or on the first floor. A foundation turns it
 									// into a recess toward the facade line instead.
 									if (thisFacade != prevFacade || isFirstFloor) {
-										if (aboveSpacerHeight > 0) {
+										if (lowerSpacerHeight > 0) {
 											Vector3 rowFront = n0 * frontDepth;
 											Vector3 rp0 = q0 + rowFront;
 											Vector3 rp1 = q1 + rowFront;
@@ -733,10 +733,10 @@ public class BuildrBuilding
 								q2 = vs [13] + rowDepthV;
 								q3 = vs [14] + rowDepthV;
 
-								if (belowSpacerHeight > 0) {
-									Vector2 belowUV0 = facadeUVStart + new Vector2(openingWallWidth, aboveSpacerHeight + openingHeight);
-									Vector2 belowUV1 = belowUV0 + new Vector2(openingWidth, belowSpacerHeight);
-									AddPlane (q0, q1, q2, q3, ti, flipped, belowUV0, belowUV1);
+								if (upperSpacerHeight > 0) {
+									Vector2 upperRowUV0 = facadeUVStart + new Vector2(openingWallWidth, lowerSpacerHeight + openingHeight);
+									Vector2 upperRowUV1 = upperRowUV0 + new Vector2(openingWidth, upperSpacerHeight);
+									AddPlane (q0, q1, q2, q3, ti, flipped, upperRowUV0, upperRowUV1);
 								}
 
 								if (sideDepth != 0) {
@@ -748,14 +748,14 @@ public class BuildrBuilding
 									int rowTexture = currentBay.GetTexture (BuildrBay.TextureNames.RowTexture);
 									bool rowFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.RowTexture);
 
-									Vector2 rsUV0 = facadeUVStart + new Vector2(0f, belowSpacerHeight);
-									Vector2 rsUV1 = rsUV0 + new Vector2(rowSideDepth, belowSpacerHeight);
+									Vector2 rsUV0 = facadeUVStart + new Vector2(0f, upperSpacerHeight);
+									Vector2 rsUV1 = rsUV0 + new Vector2(rowSideDepth, upperSpacerHeight);
 									AddPlane (rp0, q0, rp2, q2, rowTexture, rowFlipped, rsUV0, rsUV1);
 								}
 
 								frontDepth = currentBay.openingDepth - currentBay.rowDepth;
 								if (frontDepth != 0) {
-									if (floorHeight != openingHeight || isLastFloor && belowSpacerHeight > 0) {
+									if (floorHeight != openingHeight || isLastFloor && upperSpacerHeight > 0) {
 										Vector3 cwtv = n0 * frontDepth;
 										Vector3 cwtp0 = q0 + cwtv;
 										Vector3 cwtp1 = q1 + cwtv;
@@ -771,7 +771,7 @@ public class BuildrBuilding
 								// On the top floor the cap folds back to the facade line
 								// (-rowDepth). At a change of design it is one unit deep instead.
 								if (isLastFloor || thisFacade != nextFacade) {
-									if (belowSpacerHeight > 0) {
+									if (upperSpacerHeight > 0) {
 										float bezelUnderDeep = 1f - currentBay.rowDepth;
 										if (isLastFloor) {
 											bezelUnderDeep = -currentBay.rowDepth;
@@ -802,7 +802,7 @@ public class BuildrBuilding
 								q3 = vs [5] + crossMove;
 
 								Vector2 crossUV0 = facadeUVStart + new Vector2(0f, 0f);
-								Vector2 crossUV1 = crossUV0 + new Vector2(openingWallWidth, aboveSpacerHeight);
+								Vector2 crossUV1 = crossUV0 + new Vector2(openingWallWidth, lowerSpacerHeight);
 
 								AddPlane (q0, q1, q2, q3, ti, flipped, crossUV0, crossUV1);
 
@@ -818,7 +818,7 @@ public class BuildrBuilding
 									int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 									bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
 
-									Vector2 btUV = new Vector2(sideDepth, aboveSpacerHeight);
+									Vector2 btUV = new Vector2(sideDepth, lowerSpacerHeight);
 									AddPlane (cp0, q0, cp2, q2, crossTexture, crossFlipped, Vector2.zero, btUV);
 								}
 
@@ -840,8 +840,8 @@ public class BuildrBuilding
 								q2 = vs [12] + crossMove;
 								q3 = vs [13] + crossMove;
 
-								Vector2 upperCrossUV0 = facadeUVStart + new Vector2(0f, aboveSpacerHeight + openingHeight);
-								Vector2 upperCrossUV1 = upperCrossUV0 + new Vector2(openingWallWidth, belowSpacerHeight);
+								Vector2 upperCrossUV0 = facadeUVStart + new Vector2(0f, lowerSpacerHeight + openingHeight);
+								Vector2 upperCrossUV1 = upperCrossUV0 + new Vector2(openingWallWidth, upperSpacerHeight);
 
 								AddPlane (q0, q1, q2, q3, ti, flipped, upperCrossUV0, upperCrossUV1);
 
@@ -853,12 +853,12 @@ public class BuildrBuilding
 									int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 									bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
 
-									Vector2 baUV = new Vector2(sideDepth, belowSpacerHeight);
+									Vector2 baUV = new Vector2(sideDepth, upperSpacerHeight);
 									AddPlane (cp0, q0, cp2, q2, crossTexture, crossFlipped, Vector2.zero, baUV);
 								}
 
 								frontDepth = currentBay.columnDepth - currentBay.crossDepth;
-								if (frontDepth != 0 && aboveSpacerHeight > 0 && !isFirstColumn) {
+								if (frontDepth != 0 && lowerSpacerHeight > 0 && !isFirstColumn) {
 									Vector3 cfv = n0 * frontDepth;
 									Vector3 cp0 = q0 + cfv;
 									Vector3 cp1 = q1 + cfv;
@@ -871,7 +871,7 @@ public class BuildrBuilding
 								}
 
 								if (isLastFloor || thisFacade != nextFacade) {
-									if (belowSpacerHeight > 0 && !isFirstColumn) {
+									if (upperSpacerHeight > 0 && !isFirstColumn) {
 										float topCrossDepth = 1f - currentBay.crossDepth;
 										if (isLastFloor) {
 											topCrossDepth = -currentBay.crossDepth;
@@ -906,7 +906,7 @@ public class BuildrBuilding
 										q3 = vs [7] + crossDepthV;
 
 										Vector2 UUV0 = facadeUVStart + new Vector2(openingWallWidth + openingWidth, 0f);
-										Vector2 UUV1 = UUV0 + new Vector2(wallWidth, aboveSpacerHeight);
+										Vector2 UUV1 = UUV0 + new Vector2(wallWidth, lowerSpacerHeight);
 										AddPlane (q0, q1, q2, q3, ti, flipped, UUV0, UUV1);
 
 										sideDepth = (isLastColumn ? currentBay.rowDepth : currentBay.rowDepth - currentBay.crossDepth);
@@ -918,7 +918,7 @@ public class BuildrBuilding
 											int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 											bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
 
-											Vector2 lwrbUV0 = new Vector2(sideDepth, aboveSpacerHeight);
+											Vector2 lwrbUV0 = new Vector2(sideDepth, lowerSpacerHeight);
 											AddPlane (rbp0, q0, rbp1, q2, crossTexture, crossFlipped, Vector2.zero, lwrbUV0);
 										}
 
@@ -945,7 +945,7 @@ public class BuildrBuilding
 												int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 												bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
 
-												Vector2 edUV = new Vector2(edgeDepth, aboveSpacerHeight);
+												Vector2 edUV = new Vector2(edgeDepth, lowerSpacerHeight);
 												AddPlane (ep3, q3, ep1, q1, crossTexture, crossFlipped, Vector2.zero, edUV);
 											}
 										}
@@ -955,8 +955,8 @@ public class BuildrBuilding
 										q2 = vs [14] + crossDepthV;
 										q3 = vs [15] + crossDepthV;
 
-										Vector2 eUUV0 = facadeUVStart + new Vector2(openingWallWidth + openingWidth, aboveSpacerHeight + openingHeight);
-										Vector2 eUUV1 = eUUV0 + new Vector2(wallWidth, belowSpacerHeight);
+										Vector2 eUUV0 = facadeUVStart + new Vector2(openingWallWidth + openingWidth, lowerSpacerHeight + openingHeight);
+										Vector2 eUUV1 = eUUV0 + new Vector2(wallWidth, upperSpacerHeight);
 										AddPlane (q0, q1, q2, q3, ti, flipped, eUUV0, eUUV1);
 
 										sideDepth = (isLastColumn ? currentBay.rowDepth : currentBay.rowDepth - currentBay.crossDepth);
@@ -968,7 +968,7 @@ public class BuildrBuilding
 											int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 											bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
 
-											Vector2 cbnrbUV = new Vector2(sideDepth, belowSpacerHeight);
+											Vector2 cbnrbUV = new Vector2(sideDepth, upperSpacerHeight);
 											AddPlane (cbnrbp0, q0, cbnrbp1, q2, crossTexture, crossFlipped, Vector2.zero, cbnrbUV);
 										}
 
@@ -1012,7 +1012,7 @@ public class BuildrBuilding
 												int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 												bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
 
-												Vector2 edUV = new Vector2(edgeDepth, belowSpacerHeight);
+												Vector2 edUV = new Vector2(edgeDepth, upperSpacerHeight);
 												AddPlane (ep3, q3, ep1, q1, crossTexture, crossFlipped, Vector2.zero, edUV);
 											}
 										}
@@ -1082,16 +1082,16 @@ public class BuildrBuilding
 		/// units, with a minimum of one unit. For example, with unit size 2 and pattern 0.5, an end
 		/// of 3.3 becomes 1.65 and then 2.0. Non-tiled textures are stretched to tiledX by tiledY.
 		/// </summary>
-		private static void AddPlane (Vector3 w0, Vector3 w1, Vector3 w2, Vector3 w3, int subMesh, bool flipped, Vector2 facadeUVStart, Vector2 facadeUVEnd)
+		private static void AddPlane (Vector3 w0, Vector3 w1, Vector3 w2, Vector3 w3, int subMesh, bool flipped, Vector2 uvStart, Vector2 uvEnd)
 		{
 			BuildrTexture bTexture = textures [subMesh];
 
-			Vector2 UV0 = facadeUVStart;
-			Vector2 UV1 = facadeUVEnd;
+			Vector2 UV0 = uvStart;
+			Vector2 UV1 = uvEnd;
 			//convert units to square unit count
 			if(bTexture.tiled){
-				UV0 = new Vector2(facadeUVStart.x*(1/bTexture.textureUnitSize.x),facadeUVStart.y*(1/bTexture.textureUnitSize.y));
-				UV1 = new Vector2(facadeUVEnd.x*(1/bTexture.textureUnitSize.x), facadeUVEnd.y*(1/bTexture.textureUnitSize.y));
+				UV0 = new Vector2(uvStart.x*(1/bTexture.textureUnitSize.x),uvStart.y*(1/bTexture.textureUnitSize.y));
+				UV1 = new Vector2(uvEnd.x*(1/bTexture.textureUnitSize.x), uvEnd.y*(1/bTexture.textureUnitSize.y));
 				
 				if(bTexture.patterned){
 					Vector2 unit =  bTexture.tileUnitUV;
