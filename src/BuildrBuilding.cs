@@ -595,9 +595,9 @@ public class BuildrBuilding
 									
 									frontDepth = currentBay.crossDepth - currentBay.columnDepth;
 									if (frontDepth != 0 && upperSpacerHeight > 0 && lowerSpacerHeight > 0 && !isFirstColumn) {
-										Vector3 yUVB = n0 * frontDepth;
-										Vector3 p0_ = q0 + yUVB;
-										Vector3 p1_ = q1 + yUVB;
+										Vector3 ceilingFront = n0 * frontDepth;
+										Vector3 p0_ = q0 + ceilingFront;
+										Vector3 p1_ = q1 + ceilingFront;
 										
 										int ceilingTexture = currentBay.GetTexture (BuildrBay.TextureNames.OpeningCeilingTexture);
 										bool ceilingFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.OpeningCeilingTexture);
@@ -653,9 +653,9 @@ public class BuildrBuilding
 										int ceilingTexture = currentBay.GetTexture (BuildrBay.TextureNames.OpeningCeilingTexture);
 										bool ceilingFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.OpeningCeilingTexture);
 
-										Vector2 UV0 = new Vector2(frontDepth, wallWidth);
+										Vector2 ceilingUV = new Vector2(frontDepth, wallWidth);
 
-										AddPlane (p1_, q1, p0_, q0, ceilingTexture, ceilingFlipped, Vector2.zero, UV0);
+										AddPlane (p1_, q1, p0_, q0, ceilingTexture, ceilingFlipped, Vector2.zero, ceilingUV);
 									}
 
 									edgeDepth = 1f - currentBay.columnDepth;
@@ -784,8 +784,8 @@ public class BuildrBuilding
 											int rowTexture = currentBay.GetTexture (BuildrBay.TextureNames.RowTexture);
 											bool rowFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.RowTexture);
 
-											Vector2 ttta = new Vector2(openingWidth, bezelUnderDeep);
-											AddPlane (cbp1, cbp0, q3, q2, rowTexture, rowFlipped, Vector2.zero, ttta);
+											Vector2 rowTopUV = new Vector2(openingWidth, bezelUnderDeep);
+											AddPlane (cbp1, cbp0, q3, q2, rowTexture, rowFlipped, Vector2.zero, rowTopUV);
 										}
 									}
 								}
@@ -811,9 +811,9 @@ public class BuildrBuilding
 								float crossBase = (sameAsPrevBayWall ? currentBay.rowDepth : 1f);
 								sideDepth = crossBase - currentBay.crossDepth;
 								if (sideDepth != 0 && !isFirstColumn) {
-									Vector3 bch = n0 * sideDepth;
-									Vector3 cp0 = q0 + bch;
-									Vector3 cp2 = q2 + bch;
+									Vector3 crossSide = n0 * sideDepth;
+									Vector3 cp0 = q0 + crossSide;
+									Vector3 cp2 = q2 + crossSide;
 
 									int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 									bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
@@ -846,9 +846,9 @@ public class BuildrBuilding
 								AddPlane (q0, q1, q2, q3, ti, flipped, upperCrossUV0, upperCrossUV1);
 
 								if (sideDepth != 0 && !isFirstColumn) {
-									Vector3 bah = n0 * sideDepth;
-									Vector3 cp0 = q0 + bah;
-									Vector3 cp2 = q2 + bah;
+									Vector3 crossSide = n0 * sideDepth;
+									Vector3 cp0 = q0 + crossSide;
+									Vector3 cp2 = q2 + crossSide;
 
 									int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 									bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
@@ -925,14 +925,14 @@ public class BuildrBuilding
 										frontDepth = 1f - currentBay.crossDepth;
 										if (frontDepth != 0 && thisFacade != prevFacade) {
 											Vector3 shiftCrossTraverse = (isLastColumn ? v2 : n0);
-											Vector3 sBczpl0 = q0 + shiftCrossTraverse * frontDepth;
-											Vector3 sBczpl1 = q1 + shiftCrossTraverse * frontDepth;
+											Vector3 cp0 = q0 + shiftCrossTraverse * frontDepth;
+											Vector3 cp1 = q1 + shiftCrossTraverse * frontDepth;
 
 											int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 											bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
 
-											Vector2 sBczpl0UV0 = new Vector2(frontDepth, wallWidth);
-											AddPlane (sBczpl1, q1, sBczpl0, q0, crossTexture, crossFlipped, Vector2.zero, sBczpl0UV0);
+											Vector2 frontUV = new Vector2(frontDepth, wallWidth);
+											AddPlane (cp1, q1, cp0, q0, crossTexture, crossFlipped, Vector2.zero, frontUV);
 										}
 
 										if (!sameAsNextBayWall && !isLastColumn) {
@@ -961,43 +961,43 @@ public class BuildrBuilding
 
 										sideDepth = (isLastColumn ? currentBay.rowDepth : currentBay.rowDepth - currentBay.crossDepth);
 										if (sideDepth != 0) {
-											Vector3 cbnrb = n0 * sideDepth;
-											Vector3 cbnrbp0 = q0 + cbnrb;
-											Vector3 cbnrbp1 = q2 + cbnrb;
+											Vector3 crossSide = n0 * sideDepth;
+											Vector3 rbp0 = q0 + crossSide;
+											Vector3 rbp1 = q2 + crossSide;
 
 											int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 											bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
 
-											Vector2 cbnrbUV = new Vector2(sideDepth, upperSpacerHeight);
-											AddPlane (cbnrbp0, q0, cbnrbp1, q2, crossTexture, crossFlipped, Vector2.zero, cbnrbUV);
+											Vector2 crossSideUV = new Vector2(sideDepth, upperSpacerHeight);
+											AddPlane (rbp0, q0, rbp1, q2, crossTexture, crossFlipped, Vector2.zero, crossSideUV);
 										}
 
 										frontDepth = (isLastColumn ? 0f : currentBay.columnDepth - currentBay.crossDepth);
 										if (frontDepth != 0) {
-											Vector3 bbdcc = (isLastColumn ? -v2 : n0) * frontDepth;
-											Vector3 sBczpl0 = q0 + bbdcc;
-											Vector3 sBczpl1 = q1 + bbdcc;
+											Vector3 crossFront = (isLastColumn ? -v2 : n0) * frontDepth;
+											Vector3 cp0 = q0 + crossFront;
+											Vector3 cp1 = q1 + crossFront;
 
 											int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 											bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
 
-											Vector2 sBczpl0UV0 = new Vector2(frontDepth, wallWidth);
-											AddPlane (sBczpl1, q1, sBczpl0, q0, crossTexture, crossFlipped, Vector2.zero, sBczpl0UV0);
+											Vector2 frontUV = new Vector2(frontDepth, wallWidth);
+											AddPlane (cp1, q1, cp0, q0, crossTexture, crossFlipped, Vector2.zero, frontUV);
 										}
 
 										if (isLastFloor || thisFacade != nextFacade) {
 											if (!isLastColumn) {
-												float eBD = 1f - currentBay.crossDepth;
-												if (eBD != 0) {
-													Vector3 ebn = (isLastColumn ? -v2 : n0) * eBD;
-													Vector3 ebnp0 = q2 + ebn;
-													Vector3 ebnp1 = q3 + ebn;
+												float topCrossDepth = 1f - currentBay.crossDepth;
+												if (topCrossDepth != 0) {
+													Vector3 tcv = (isLastColumn ? -v2 : n0) * topCrossDepth;
+													Vector3 cp2 = q2 + tcv;
+													Vector3 cp3 = q3 + tcv;
 
 													int crossTexture = currentBay.GetTexture (BuildrBay.TextureNames.CrossTexture);
 													bool crossFlipped = currentBay.IsFlipped(BuildrBay.TextureNames.CrossTexture);
 
-													Vector2 ebnp1UV = new Vector2(wallWidth, eBD);
-													AddPlane (ebnp1, ebnp0, q3, q2, crossTexture, crossFlipped, Vector2.zero, ebnp1UV);
+													Vector2 tcUV = new Vector2(wallWidth, topCrossDepth);
+													AddPlane (cp3, cp2, q3, q2, crossTexture, crossFlipped, Vector2.zero, tcUV);
 												}
 											}
 										}
@@ -1065,9 +1065,9 @@ public class BuildrBuilding
 				
 				// thisFacade holds whatever design was used last in the volume's facades, so that
 				// design's column texture is used for the underside.
-				int dsem = thisFacade.GetTexture (BuildrFacadeDesign.textureNames.columnTexture);
+				int undersideTexture = thisFacade.GetTexture (BuildrFacadeDesign.textureNames.columnTexture);
 				
-				mesh.AddData (vertices, uvs, tris.ToArray (), dsem);
+				mesh.AddData (vertices, uvs, tris.ToArray (), undersideTexture);
 			}
 		}
 
