@@ -64,7 +64,7 @@ public class LevelDisplay : MonoBehaviour {
 			//no label, turn it off
 		}
 		//assign the text readout to the 2d label
-		levelReadout.text = currentLevel.ToString();
+		levelReadout.text = currentLevel;
 		
 		// Always switched on first; Update hides it once timerOff has counted down to 0.
 		NGUITools.SetActive(level1, true);

@@ -153,12 +153,6 @@ public class scoreKeeper : MonoBehaviour {
 		//bonus based on time
 		timeBonus = 0;
 		
-		// Rounded here but never read by the bonus tiers below, which compare only capTime.
-		int time = 0;
-		
-		if (myCurrentTime != null){
-			time = Mathf.RoundToInt(myCurrentTime.myTimer);
-		}
 		int freeze = 0;
 		// With no SmallCrateDropOff assigned, freeze stays 0, which is at or under any
 		// non-negative first target and so gives the 2000 bonus.
